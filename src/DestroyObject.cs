@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyObject : MonoBehaviour
+{
+    public GameObject obj;
+
+    public void DestroyObj()
+    {
+        Destroy(obj);
+    }
+}
