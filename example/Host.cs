@@ -21,7 +21,7 @@ public static class Host
     public static void Start()
     {
         Engine.Reset();
-        for (int n = 0; n < 7 + Constants.GetTotalLevels(); n++)
+        for (int n = 0; n < Constants.GetLevelSceneStart() + Constants.GetTotalLevels(); n++)
         {
             Engine.scenes[n] = Scenes.Builder(n);
         }

@@ -10,7 +10,6 @@ public class FollowPath2D : MonoBehaviour
     private Vector3[] positions;
     private int counter;
     private bool sailing;
-    private bool docked;
     private bool crashed;
     private Vector3 startPosition;
     private Quaternion startRotation;
@@ -64,13 +63,12 @@ public class FollowPath2D : MonoBehaviour
     {
         positions = trail.GetPositionsArray();
         counter = 0;
-        sailing = positions != null && positions.Length > 0 && !docked && !crashed;
+        sailing = positions != null && positions.Length > 0;
     }
 
     public void Reset()
     {
         sailing = false;
-        docked = false;
         crashed = false;
         transform.position = startPosition;
         transform.rotation = startRotation;
@@ -128,7 +126,6 @@ public class FollowPath2D : MonoBehaviour
         blue = 0;
         yellow = 0;
         sailing = false;
-        docked = true;
     }
 
     private void OnTriggerEnter2D(Collider2D col)

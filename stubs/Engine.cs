@@ -57,7 +57,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return Active().SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            return Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
         }
 
         internal static MethodInfo Method(Type type, string name)
@@ -131,7 +131,7 @@ namespace UnityEngine
                 Send(b, "Start");
             }
 
-            List<CircleCollider2D> colliders = Active().SelectMany(go => go.components.OfType<CircleCollider2D>()).ToList();
+            CircleCollider2D[] colliders = Object.FindObjectsOfType<CircleCollider2D>();
             foreach (CircleCollider2D a in colliders)
             {
                 foreach (CircleCollider2D b in colliders.Where(b => b.gameObject != a.gameObject && b.GetInstanceID() > a.GetInstanceID()))
@@ -160,7 +160,7 @@ namespace UnityEngine
                 }
             }
 
-            foreach (Rigidbody2D body in Active().SelectMany(go => go.components.OfType<Rigidbody2D>()))
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
                 body.transform.position += (Vector3)body.velocity * Time.deltaTime;
 
             foreach (Repeat r in invokes.Where(r => !r.owner.gameObject.destroyed && Time.time >= r.next).ToList())
