@@ -3,7 +3,6 @@ using UnityEngine;
 public class SetSwipeColor : MonoBehaviour {
     void Start() {
         GameObject[] temp = GameObject.FindGameObjectsWithTag("SwipeTrail");
-        int count = temp.Length;
         int n = 0;
 
         foreach(GameObject obj in temp) {
