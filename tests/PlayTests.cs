@@ -7,14 +7,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, typed into the example's scenes as a player would.
-public class JobTests
+// Commands typed into the example's scenes, as a player would.
+public class PlayTests
 {
     const string ToLevel1 = "click Play; down 0 0; up; down 0 0; up";
     const string PathA = "down 0 0; move 2 0; move 4 0; move 6 0; up";
     const string PathB = "down 0 -3; move 3 -3; move 6 -3; up";
 
-    public JobTests() { Host.Start(); }
+    public PlayTests() { Host.Start(); }
 
     static void Run(string commands)
     {
